@@ -1,8 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using EFoxFW4;
-using EKAWinForms;
 using Elcom.FiscalPrinterComm;
 
 namespace NetEFox22

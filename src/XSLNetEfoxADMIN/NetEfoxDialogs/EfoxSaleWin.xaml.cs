@@ -1,10 +1,8 @@
 using Elcom.FiscalPrinterComm;
-using EKAWinForms;
 using System;
 using System.Data;
 using System.Windows;
 using System.Windows.Controls;
-using EFoxFW4;
 using System.Data.SqlClient;
 using System.IO;
 
