@@ -88,10 +88,10 @@ namespace NetEFox22 {
             if (err != 0)
                 Functions.NetEfoxMessageBox(err.ToString(), "CashIn/Out Open Receipt");
             else {
-                Functions.NetEFA.oFP.PrintRecCash(tvklad, 1);
+                err = Functions.NetEFA.oFP.PrintRecCash(tvklad, 1);
                 if (err != 0)
                     Functions.NetEfoxMessageBox(err, "printRecCash " + tvklad);
-                Functions.NetEFA.oFP.EndFiscalReceipt(true);
+                err = Functions.NetEFA.oFP.EndFiscalReceipt(true);
                 if (err != 0)
                     Functions.NetEfoxMessageBox(err, "End CashIN/Out");
             }
