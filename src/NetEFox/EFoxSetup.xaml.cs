@@ -178,6 +178,9 @@ namespace NetEFox22
 
         private void PBRN_Click(object sender, RoutedEventArgs e)
         {
+            CBPORT.Items.Clear();
+            NastavP("");
+            Window_loaded(sender, e);
         }
 
         private void PBOK_Click(object sender, RoutedEventArgs e)
@@ -209,6 +212,7 @@ namespace NetEFox22
             oIni.WriteString("EFOX", "BAUDRATE", BAUDR.Text.Trim());
             oIni.WriteString("EFOX", "LINKADR", LINKA.Text.Trim());
             oIni.WriteString("EFOX", "IPADRESA", IPA.Text.Trim());
+            if (lClose) this.Close();
         }
 
         private void PBRC_Click(object sender, RoutedEventArgs e)
