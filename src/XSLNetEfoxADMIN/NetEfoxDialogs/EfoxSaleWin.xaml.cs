@@ -128,7 +128,7 @@ namespace NetEFox22
             string xTyp = "H";
             if (RBKA.IsChecked == true) xTyp = "K";
 
-            PrintReceipt oPR = new PrintReceipt(Functions.NetEFA.oFP, oRec, xTyp);
+            PrintReceipt oPR = new PrintReceipt(Functions.NetEFA.oFP, oRec.Copy(), xTyp);
             oPR.PritReceipt();
             Functions.gEKInfo = oPR.LastRecInfo;
 
