@@ -249,6 +249,8 @@ public static class Functions
     {
         decimal nRes;
         nRes = 0;
+        if (xDec < 0) return -NetEkasaRound(-xDec);
+        xDec = Math.Round(xDec, 2, MidpointRounding.AwayFromZero);
         string zDec = xDec.ToString("F2").Trim();
 
         int nPoz = zDec.Length - 1;

@@ -209,7 +209,7 @@ namespace NetEFox22
 
         public Decimal NetEkasaRoundRefund(Decimal yDec)
             {
-            Decimal xyDec = Math.Abs(yDec);
+            Decimal xyDec = Math.Round(Math.Abs(yDec), 2, MidpointRounding.AwayFromZero);
             Decimal RetDec;
             RetDec = 0;
 

@@ -79,11 +79,13 @@ namespace NetEfoxAdmin.Tests
         [InlineData(4.53, 4.55)]   // 3, 4: up to 5
         [InlineData(4.57, 4.55)]   // 6, 7: down to 5
         [InlineData(4.58, 4.60)]   // 8, 9: up to 0
+        [InlineData(4.534, 4.55)]  // quantity times price: rounded to cents first
         public void CashRounding_GoesToTheNearestFiveCents(double nSum, double nRounded)
         {
             PrintRefund oPR = new PrintRefund(oFP, Items(), "");
 
             Assert.Equal((decimal)nRounded, Functions.NetEkasaRound((decimal)nSum));
+            Assert.Equal(-(decimal)nRounded, Functions.NetEkasaRound(-(decimal)nSum));
             Assert.Equal(-(decimal)nRounded, oPR.NetEkasaRoundRefund(-(decimal)nSum));
         }
     }
