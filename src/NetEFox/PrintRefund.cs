@@ -55,6 +55,7 @@ namespace NetEFox22
 
                 if (TaxRate < 0)
                     {
+                    lOk = false;
                     break;
                     }
 

@@ -1,3 +1,4 @@
+using System;
 using Elcom.FiscalPrinterComm;
 using NetEFox22;
 using Xunit;
@@ -32,7 +33,7 @@ namespace NetEfoxAdmin.Tests
         }
 
         [Fact]
-        public void Sale_WithUnknownVatRate_PrintsNothing()
+        public void SaleAndRefund_WithAnUnknownOrMissingVatRate_PrintNothing()
         {
             int nDocuments = UnsentDocuments();
 
@@ -42,6 +43,16 @@ namespace NetEfoxAdmin.Tests
             Assert.StartsWith("Zla DPH Rohlik", oPR.PrintState);
             Assert.Equal(217, oPR.PrintError);
             Assert.Equal(0, oPR.LastRecInfo.REGSTATUS);
+
+            // a later row without a VAT rate stops the receipt before it is opened, as the first row would
+            var oRec = Items(new object[] { "Rohlik", 1.99m, 2m, 23m }, new object[] { "Mlieko", 0.53m, 1m, DBNull.Value });
+            oPR = new PrintReceipt(oFP, oRec.Copy(), "H");
+            oPR.PritReceipt();
+            Assert.Equal(217, oPR.PrintError);
+            PrintRefund oPRR = new PrintRefund(oFP, oRec, "O-0123456789ABCDEF");
+            oPRR.PritRefund();
+            Assert.Equal(217, oPRR.PrintError);
+
             Assert.Equal(nDocuments, UnsentDocuments());
             Assert.Equal("MONITOR", Functions.NetEfoxGetFPState());
         }
