@@ -212,6 +212,7 @@ namespace NetEFox22
                 {
                 this.PrintState = "EndReceipt ERROR " + ErrCode.ToString();
                 this.PrintError = ErrCode;
+                return;
                 }
 
             this.LastRecInfo = GetLastRecInfo(recSuma);

@@ -192,6 +192,7 @@ namespace NetEFox22
                 {
                 this.PrintState = "EndReceipt ERROR " + ErrCode.ToString();
                 this.PrintError = ErrCode;
+                return;
                 }
 
             this.LastRecInfo = GetLastRecInfo(refSuma);
