@@ -25,10 +25,13 @@ namespace NetEFox22
         public void CheckFPState()
             {
 
-            if (oFP == null)
+            if (oFP == null || FPConnect)
                 {
-                FPConnect = false;
-                ConnectFP();
+                if (oFP == null)
+                    {
+                    FPConnect = false;
+                    ConnectFP();
+                    }
                 if (FPConnect)
                     {
 

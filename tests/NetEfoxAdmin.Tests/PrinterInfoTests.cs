@@ -18,6 +18,17 @@ namespace NetEfoxAdmin.Tests
         }
 
         [Fact]
+        public void StateCheck_OnTheConnectedPrinter_ReadsItsState()
+        {
+            Functions.NetEFA.FPState = "";
+
+            Functions.NetEFA.CheckFPState();
+
+            Assert.True(Functions.NetEFA.FPConnect);
+            Assert.Equal("MONITOR", Functions.NetEFA.FPState);
+        }
+
+        [Fact]
         public void CloseRec_ClosesAnOpenReceipt()
         {
             oFP.BeginFiscalReceipt(FiscalReceiptType.Day, FiscalReceiptSettings.Nothing, "1");
