@@ -191,7 +191,7 @@ public static class Functions
             for (i = 1; i <= HowMany; i++)
             {
                 ret = NetEFA.oFP.GetPaymentEntry(i, out PayType, out NumPayments);
-                if (NumPayments != string.Empty)
+                if (ret == 0 && NumPayments != string.Empty)
                 {
                     PaymentsList.Add(i.ToString() + " :" + NumPayments + "/" + PayType.ToString());
                 }
@@ -234,7 +234,7 @@ public static class Functions
         for (i = 1; i <= Poc; i++)
         {
             ret = oFP.GetVatEntry(i, out Type, out Description);
-            if (Type.ToString() != string.Empty)
+            if (ret == 0 && Type.ToString() != string.Empty)
             {
                 TaxRate.Add(new EFoxVR(i.ToString(), Type.ToString(), Description));
 
@@ -329,10 +329,10 @@ public static class Functions
 	//	two-digit minute and two-digit second.
 	public static string NetEfoxGetCTID()
     {
-        DateTime date = DateTime.Today;
+        DateTime date = DateTime.Now;
 
         string result = "";
-        string gettime = DateTime.Now.ToString("HH:mm:ss", DateTimeFormatInfo.InvariantInfo);
+        string gettime = date.ToString("HH:mm:ss", DateTimeFormatInfo.InvariantInfo);
 
         string mesiac = date.Month.ToString("D2");
         string den = date.Day.ToString("D2");
@@ -872,7 +872,7 @@ public static class Functions
         }
         if (nPoc > cText.Length)
         {
-            nPoc = cText.Length - nStart - 1;
+            nPoc = cText.Length - nStart;
         }
         string cRetVal = cText.Substring(nStart, nPoc);
 
@@ -951,7 +951,7 @@ public static class Functions
 
         else
         {
-            c2 = cVal.Substring(0, nDl - 1);
+            c2 = cVal.Substring(0, nDl);
         }
         return c2;
     }
