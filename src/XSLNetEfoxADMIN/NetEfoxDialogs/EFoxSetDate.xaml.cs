@@ -29,6 +29,12 @@ namespace NetEFox22
         private void PBOK_Click(object sender, RoutedEventArgs e)
         {
             int nErr;
+            DateTime dTime;
+            if (D1.SelectedDate == null || !DateTime.TryParseExact(T1.Text.Trim(), "HH:mm:ss", DateTimeFormatInfo.InvariantInfo, DateTimeStyles.None, out dTime))
+            {
+                Functions.NetEfoxMessageBox("Zadajte dátum a čas v tvare HH:mm:ss.", "Set date..");
+                return;
+            }
             DateTime odat = (DateTime)D1.SelectedDate;
             string cTime = T1.Text.Trim();
             DateTime dFinDate;
@@ -63,9 +69,10 @@ namespace NetEFox22
             else
             {
                 nHourR = nHourPC - (nHourTP + 24- nHourPC);
+                if (nHourR < 0) nHourR = nHourPC + (nHourPC - nHourTP);
             }
 
-            dFinDate=new DateTime(odat.Year,odat.Month,nR,nHourR,nMinut,nSeku);
+            dFinDate=new DateTime(odat.Year,odat.Month,odat.Day,nHourR,nMinut,nSeku).AddDays(nR-odat.Day);
 
             nErr = Functions.NetEFA.oFP.SetCurrentDate(dFinDate);
 
