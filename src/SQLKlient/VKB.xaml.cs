@@ -39,7 +39,7 @@ namespace SQLKlient
             if (cPismeno == "Medzera") cPismeno = " ";
             if (cPismeno == "BackSpace")
             {
-                if (MT.Text.Trim() == string.Empty) return;
+                if (MT.Text == string.Empty) return;
                 cPismeno = "";
             }
             if (cPismeno == "Reset") MT.Clear() ;
@@ -50,6 +50,7 @@ namespace SQLKlient
             InsertText(cPismeno);
             MT.Focus();
             Functions.DoEvents();
+            MT.Cursor = null;
             };
 
         }
@@ -61,6 +62,11 @@ namespace SQLKlient
 
             if (sTextToInsert.Length == 0)
             {
+                if (selLength > 0)
+                {
+                    MT.SelectedText = "";
+                    return;
+                }
                 if (index == 0) return;
                 String left = MT.Text.Substring(0, index-1);
                 String roght = MT.Text.Substring(index);
@@ -72,7 +78,7 @@ namespace SQLKlient
             {
                 MT.SelectedText = sTextToInsert;
                 if (selLength > 0) MT.SelectionLength = 0;
-                MT.CaretIndex = index + 1;
+                MT.CaretIndex = index + sTextToInsert.Length;
             }
         }
 

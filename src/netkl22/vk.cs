@@ -45,6 +45,7 @@ namespace eKasaKl22 {
                 InsertText(cText);
                 MT.Focus();
                 Functions.DoEvents();
+                MT.Cursor = null;
             }
         }
 
@@ -53,6 +54,10 @@ namespace eKasaKl22 {
             var nSelectionLength = MT.SelectionLength;
 
             if (sTextToInsert.Length == 0) {
+                if (nSelectionLength > 0) {
+                    MT.SelectedText = "";
+                    return;
+                }
                 if (nCaretIndex == 0)
                     return;
                 var leftPart = MT.Text.Substring(0, nCaretIndex - 1);
@@ -66,7 +71,7 @@ namespace eKasaKl22 {
 
                 if (nSelectionLength > 0)
                     MT.SelectionLength = 0;
-                MT.CaretIndex = nCaretIndex + 1;
+                MT.CaretIndex = nCaretIndex + sTextToInsert.Length;
             }
         }
 
