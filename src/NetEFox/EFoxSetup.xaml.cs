@@ -51,9 +51,11 @@ namespace NetEFox22
             }
 
             GetComPort();
+            String cSavedPort = "COM" + oIni.GetString("EFOX", "EPORT", "").Trim();
+            if (CBPORT.Items.Contains(cSavedPort)) CBPORT.SelectedItem = cSavedPort;
 
-            BAUDR.Text = Convert.ToInt32(oIni.GetString("EFOX", "BAUDRATE", "115200")).ToString();
-            LINKA.Text = Convert.ToInt16(oIni.GetString("EFOX", "LINKADR", "2")).ToString();
+            BAUDR.Text = Int32.TryParse(oIni.GetString("EFOX", "BAUDRATE", "115200"), out Int32 nBaud) ? nBaud.ToString() : "115200";
+            LINKA.Text = Int16.TryParse(oIni.GetString("EFOX", "LINKADR", "2"), out Int16 nLink) ? nLink.ToString() : "2";
             IPA.Text = oIni.GetString("EFOX", "IPADRESA", "192.168.0.100:49999");
         }
 
