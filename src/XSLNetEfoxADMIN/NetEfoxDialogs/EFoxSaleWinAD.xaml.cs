@@ -41,6 +41,12 @@ namespace NetEFox22
 
         private void PBOK_Click(object sender, RoutedEventArgs e)
         {
+            decimal nNum;
+            if (!decimal.TryParse(PREDAJ.Text.Replace(".", ","), out nNum) || !decimal.TryParse(MNOZ.Text.Replace(".", ","), out nNum) || !decimal.TryParse(DAKO.Text.Replace(".", ","), out nNum))
+            {
+                MessageBox.Show("Zadajte cenu, množstvo a DPH.");
+                return;
+            }
             lOK = "A";
             this.Close();
         }
