@@ -44,6 +44,7 @@ namespace NetEFox22
             if (ErrCode != 0)
             {
                 Functions.NetEfoxMessageBox(ErrCode, "printRecItem Error");
+                Functions.NetEFoxCloseRec();
                 return;
             }
 
@@ -52,6 +53,7 @@ namespace NetEFox22
             if (ErrCode != 0)
             {
                 Functions.NetEfoxMessageBox(ErrCode, "Payment Error " + nSuma.ToString("F2") + " / " + PaymentSum.ToString("F2"));
+                Functions.NetEFoxCloseRec();
                 return;
             }
 
