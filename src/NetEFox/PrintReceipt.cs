@@ -160,6 +160,7 @@ namespace NetEFox22
                     {
                     PrintState = "printRecItem Error" + ErrCode.ToString() + " cNaz";
                     PrintError = ErrCode;
+                    oFP.EndFiscalReceipt(true);
                     return;
                     }
                 }
@@ -203,6 +204,7 @@ namespace NetEFox22
                 Functions.NetEfoxMessageBox(ErrCode, "Payment Error " + recSuma.ToString("F2") + " / " + PaymentSum.ToString("F2"));
 
                 this.PrintError = ErrCode;
+                oFP.EndFiscalReceipt(true);
                 return;
                 }
 

@@ -161,6 +161,7 @@ namespace NetEFox22
                     {
                     PrintState = "printRecItem Error" + ErrCode.ToString() + " cNaz";
                     PrintError = ErrCode;
+                    oFP.EndFiscalReceipt(true);
                     return;
                     }
                 }
@@ -183,6 +184,7 @@ namespace NetEFox22
                 Functions.NetEfoxMessageBox(ErrCode, "Payment Error " + refSuma.ToString("F2") + " / " + PaymentSum.ToString("F2"));
 
                 this.PrintError = ErrCode;
+                oFP.EndFiscalReceipt(true);
                 return;
                 }
 
