@@ -14,25 +14,11 @@ using System.Globalization;
 
 public static class Functions
 {
-    public static void LasRegRecInfoClass()
-    {
-    }
-
-
-    public static void TaxRateClass()
-    {
-    }
-
     public static NetEFox22.NetEFox NetEFA;
     public static bool gSaleOK;
     public static EFoxLRInfo gEKInfo;
     public static string NetEFoxcFileName;
     public static string gMessage;
-
-    public static void NetEFioxAdminGlobals()
-    {
-    }
-
 
     public static void NetEFoxCloseRec()
     {
@@ -59,7 +45,6 @@ public static class Functions
         if (ret != 0)
         {
             NetEfoxMessageBox(ret, "Trans.status");
-            lastTStatus = " 6";
             lastTStatus = "Neznamy stav";
         }
         else
@@ -115,7 +100,7 @@ public static class Functions
         string Description;
         TaxType Type;
 
-        int NINvoiceID = 0;
+        int nInvoiceID = 0;
 
         for (i = 1; i <= nVatRates; i++)
         {
@@ -127,12 +112,12 @@ public static class Functions
 
             if (Type.ToString().ToUpper() == "SIMPLEINVOICE")
             {
-                NINvoiceID = i;
+                nInvoiceID = i;
                 break;
             }
         }
 
-        return NINvoiceID;
+        return nInvoiceID;
 
 
     }
@@ -154,7 +139,6 @@ public static class Functions
         }
         catch
         {
-            num = 0;
             return 0;
         }
         return num;
@@ -185,15 +169,16 @@ public static class Functions
         }
 
         PaymentType PayType;
+        string PayName;
         if (Convert.ToInt16(NumPayments) > 0)
         {
             Int16 HowMany = Convert.ToInt16(NumPayments);
             for (i = 1; i <= HowMany; i++)
             {
-                ret = NetEFA.oFP.GetPaymentEntry(i, out PayType, out NumPayments);
-                if (ret == 0 && NumPayments != string.Empty)
+                ret = NetEFA.oFP.GetPaymentEntry(i, out PayType, out PayName);
+                if (ret == 0 && PayName != string.Empty)
                 {
-                    PaymentsList.Add(i.ToString() + " :" + NumPayments + "/" + PayType.ToString());
+                    PaymentsList.Add(i.ToString() + " :" + PayName + "/" + PayType.ToString());
                 }
             }
         }
@@ -302,10 +287,6 @@ public static class Functions
 
 
 
-    public static void NetEfoxFunc()
-    {
-    }
-
     //  parameter Header - header of the MessageBox
     public static void NetEfoxMessageBox(string xMessage, string xHeader)
     {
@@ -357,16 +338,6 @@ public static class Functions
 
 
     public static string gWD;
-
-    public static void NetEFoxSetup()
-    {
-    }
-
-
-    public static void MyVNEmulateFab()
-    {
-    }
-
 
     public static string GetCurrentDir()
     {
@@ -1729,9 +1700,6 @@ public static class Functions
     }
 
 
-    [System.STAThreadAttribute()]
-    [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
     public static void Start()
     {
         MivoTec.App app = new MivoTec.App();
