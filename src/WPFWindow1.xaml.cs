@@ -14,18 +14,10 @@ namespace MivoTec
     /// </summary>
     public partial class WPFWindow1 : Window
     {
-        #region DEKLARACIE_global
-
-        #endregion
         public WPFWindow1()
         {
             InitializeComponent();
-            #region JEDNORAZOVE DOKODENIA
-
-            #endregion
         }
-        #region DOFUNKCIE
-        #endregion
         #region BUTTON_PROCEDURY
 
         // LOADING..
@@ -45,10 +37,6 @@ namespace MivoTec
                 FPON.Background = System.Windows.Media.Brushes.SpringGreen;
                 STATE.Content = " FP pripojeny.   Stav:  " + Functions.NetEFA.FPState;
             }
-            else
-            {
-
-            }
             PBLO.IsEnabled = false;
             PBLO.Visibility = System.Windows.Visibility.Hidden;
             PBLOG.IsEnabled = false;
@@ -61,15 +49,15 @@ namespace MivoTec
         {
             if (Functions.NetEFA.FPConnect == true)
             {
-                EFoxCashIn giveBack = new EFoxCashIn("");
-                giveBack.ShowDialog();
+                EFoxCashIn wwnd = new EFoxCashIn("");
+                wwnd.ShowDialog();
             }
         }
         // 2/ VYPLATA
         private void PBAJ_Click(object sender, RoutedEventArgs e)
         {
-            EFoxCashIn giveBack = new EFoxCashIn("VYBER");
-            giveBack.ShowDialog();
+            EFoxCashIn wwnd = new EFoxCashIn("VYBER");
+            wwnd.ShowDialog();
 
         }
         // 3/ UHRADA FA
@@ -77,8 +65,8 @@ namespace MivoTec
         {
             if (Functions.NetEFA.FPConnect == true)
             {
-                UhradaFa giveBack = new UhradaFa();
-                giveBack.ShowDialog();
+                UhradaFa wwnd = new UhradaFa();
+                wwnd.ShowDialog();
             }
         }
         // 4/ KON
@@ -102,8 +90,7 @@ namespace MivoTec
         {
             if (Functions.NetEFA.FPConnect == true)
             {
-                string Answer = "x";
-                Answer = Functions.NetEfoxTextBoxAN("Denna uzavierka..", "Skutocne chcete urobit DENNU UZAVIERKU ?");
+                string Answer = Functions.NetEfoxTextBoxAN("Denna uzavierka..", "Skutocne chcete urobit DENNU UZAVIERKU ?");
                 if ( Answer == "Ano")
                 {
                     System.IO.File.WriteAllText(System.IO.Directory.GetCurrentDirectory() + "\\EFoxLastErr.log", "0");
@@ -116,8 +103,8 @@ namespace MivoTec
         {
             if (Functions.NetEFA.FPConnect == true)
             {
-                NetEfoxInfo giveBack = new NetEfoxInfo();
-                giveBack.ShowDialog();
+                NetEfoxInfo wwnd = new NetEfoxInfo();
+                wwnd.ShowDialog();
             }
         }
         // 9/  Coldstart
@@ -131,8 +118,8 @@ namespace MivoTec
         // 10 / NASTAVENIA
         private void PBSE_Click(object sender, RoutedEventArgs e)
         {
-            EFoxSetup giveBack = new EFoxSetup();
-            giveBack.ShowDialog();
+            EFoxSetup wwnd = new EFoxSetup();
+            wwnd.ShowDialog();
         }
         // 11/ Konec
         private void PBEX_Click(object sender, RoutedEventArgs e)
@@ -177,9 +164,9 @@ namespace MivoTec
         {
             if (Functions.NetEFA.FPConnect == true)
             {
-                EFoxServiceEventInfo indicationinfo; //sAPINDIC : OUT;
+                EFoxServiceEventInfo indicationinfo;
                 Functions.NetEFA.oFP.GetInspectionRequest(InspectionRequestType.Indication, out indicationinfo);
-                EFoxServiceEventInfo inspectioninfo; //sAPINSP : OUT;
+                EFoxServiceEventInfo inspectioninfo;
                 Functions.NetEFA.oFP.GetInspectionRequest(InspectionRequestType.Inspection, out inspectioninfo);
                 string Line1 = "Nezadane"; 
                 string Line2= "Nezadane";
