@@ -115,7 +115,6 @@ namespace NetEFox22
             int ErrCode = 0;
             String ErrMess1 = "";
             String ErrMess2 = "";
-            String FPstate = "";
 
             int baudrate = 0;
             byte linkadr;
@@ -143,7 +142,7 @@ namespace NetEFox22
                     }
                     else
                     {
-                        baudrate = (int)Convert.ToInt64(BAUDR.Text);
+                        baudrate = Convert.ToInt32(BAUDR.Text);
                         linkadr = Convert.ToByte(LINKA.Text);
 
                         lOk = Elcom.FiscalPrinterComm.FiscalPrinter.TryConnectRS232(cPort, baudrate, linkadr, out oFP, out ErrCode, out ErrMess1, out ErrMess2);
@@ -152,11 +151,6 @@ namespace NetEFox22
 
                 if (!lOk)
                 {
-                    if (!String.IsNullOrEmpty(ErrMess2))
-                    {
-                        FPstate = FPstate + "\n\n" + ErrMess2;
-                    }
-
                     Functions.NetEfoxMessageBox("Error code :" + ErrCode.ToString() + "  LibErrorMess.:" + ErrMess1 + " System Error:" + ErrMess2, "Connection ERROR");
                 }
                 else

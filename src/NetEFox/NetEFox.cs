@@ -53,10 +53,6 @@ namespace NetEFox22
                         default: FPState = "UNKNOW"; break;
                         }
                     }
-                else
-                    {
-
-                    }
                 }
             else
                 {
@@ -116,9 +112,6 @@ namespace NetEFox22
             if (!lOk)
                 {
                 Functions.NetEfoxMessageBox("Error code :" + ErrCode.ToString() + "  LibErrorMess.:" + ErrMess1 + " System Error:" + ErrMess2, "Connection Error...");
-                }
-            else
-                {
                 }
             }
 
