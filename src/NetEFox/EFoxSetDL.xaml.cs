@@ -6,11 +6,10 @@ using Elcom.FiscalPrinterComm;
 namespace NetEFox22
 {
     /// <summary>
-    /// Interaction logic for EfoxSetDL.xaml
+    /// Interaction logic for EFoxSetDL.xaml
     /// </summary>
     public partial class EFoxSetDL : Window
     {
-        protected int nHan;
         protected int nErr;
         protected string cHD;
 
@@ -45,16 +44,15 @@ namespace NetEFox22
 
             Functions.NetEFA.oFP.GetTextLogo(TextLogoType.LogoTypeUpper, out oText);
 
-           int i = 1;
-            R1.Text = oText[i-1]; 
-            R2.Text = oText[i+1-1];
-            R3.Text = oText[i+2-1];
-            R4.Text = oText[i+3-1];
-            R5.Text = oText[i+4-1];
-            R6.Text = oText[i+5-1];
-            R7.Text = oText[i+6-1];
-            R8.Text= oText[i+7-1];
-            R9.Text = oText[i+8-1];
+            R1.Text = oText[0];
+            R2.Text = oText[1];
+            R3.Text = oText[2];
+            R4.Text = oText[3];
+            R5.Text = oText[4];
+            R6.Text = oText[5];
+            R7.Text = oText[6];
+            R8.Text = oText[7];
+            R9.Text = oText[8];
         }
 
         private void GETDL()
@@ -62,22 +60,20 @@ namespace NetEFox22
             string[] oText;
 
             Functions.NetEFA.oFP.GetTextLogo(TextLogoType.LogoTypeBottom, out oText);
-           int i = 1;
-            R1.Text = oText[i - 1];
-            R2.Text = oText[i + 1 - 1];
-            R3.Text = oText[i + 2 - 1];
-            R4.Text = oText[i + 3 - 1];
-            R5.Text = oText[i + 4 - 1];
-            R6.Text = oText[i + 5 - 1];
-            R7.Text = oText[i + 6 - 1];
-            R8.Text = oText[i + 7 - 1];
-            R9.Text = oText[i + 8 - 1];
+            R1.Text = oText[0];
+            R2.Text = oText[1];
+            R3.Text = oText[2];
+            R4.Text = oText[3];
+            R5.Text = oText[4];
+            R6.Text = oText[5];
+            R7.Text = oText[6];
+            R8.Text = oText[7];
+            R9.Text = oText[8];
         }
 
         private void PBOK_Click(object sender, RoutedEventArgs e)
         {
-            string cLogo="";
-            cLogo = cLogo + R1.Text.Trim() + ";" +
+            string cLogo = R1.Text.Trim() + ";" +
                      R2.Text.Trim() + ";" +
                      R3.Text.Trim() + ";" +
                      R4.Text.Trim() + ";" +
@@ -87,7 +83,7 @@ namespace NetEFox22
                      R8.Text.Trim() + ";" +
                      R9.Text.Trim();
 
-            string[] aLogo = cLogo.Split(Convert.ToChar(";")); 
+            string[] aLogo = cLogo.Split(';');
 
             switch (cHD)
             {
