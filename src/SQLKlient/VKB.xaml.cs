@@ -34,8 +34,8 @@ namespace SQLKlient
         }
         private void Button_Click(object sender, RoutedEventArgs e)
         {
-            Button SKLáves = (Button)sender;
-            string cPismeno = SKLáves.Content.ToString();
+            Button oKey = (Button)sender;
+            string cPismeno = oKey.Content.ToString();
             if (cPismeno == "Medzera") cPismeno = " ";
             if (cPismeno == "BackSpace")
             {
@@ -69,8 +69,8 @@ namespace SQLKlient
                 }
                 if (index == 0) return;
                 String left = MT.Text.Substring(0, index-1);
-                String roght = MT.Text.Substring(index);
-                MT.Text = left + roght;
+                String right = MT.Text.Substring(index);
+                MT.Text = left + right;
                 MT.CaretIndex = index-1;
                 MT.Cursor = System.Windows.Input.Cursors.AppStarting;
             }
