@@ -35,15 +35,12 @@ namespace NetEFox22 {
                 string res1 = "";
                 string res2 = "";
                 decimal rpov;
-                rpov = 0;
-                decimal rsuma;
-                rsuma = 0;
                 Functions.NetEFA.oFP.GetData(Elcom.FiscalPrinterComm.EFoxData.efdBegin, 1, out cnote);
                 Functions.NetEFA.oFP.GetData(Elcom.FiscalPrinterComm.EFoxData.efdSumaIN, 0, out res1);
                 Functions.NetEFA.oFP.GetData(Elcom.FiscalPrinterComm.EFoxData.efdSumaOUT, 0, out res2);
                 Functions.NetEFA.oFP.GetTotalizer(Elcom.FiscalPrinterComm.EFoxCounterType.efcCashDrowner,
                     Elcom.FiscalPrinterComm.EFoxTotalizerName.eftDailyCash, 0, out rpov);
-                rsuma = Convert.ToDecimal(cnote.Replace(".", ",")) + Convert.ToDecimal(res1.Replace(".", ",")) -
+                decimal rsuma = Convert.ToDecimal(cnote.Replace(".", ",")) + Convert.ToDecimal(res1.Replace(".", ",")) -
                         Convert.ToDecimal(res2.Replace(".", ",")) - rpov;
                 SUMA.Text = rsuma.ToString("F2").Replace(",", ".");
             }

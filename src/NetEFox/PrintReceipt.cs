@@ -102,8 +102,7 @@ namespace NetEFox22
             {
             int ErrCode;
 
-            Boolean lrate = false;
-            lrate = CheckTaxRate();
+            Boolean lrate = CheckTaxRate();
             if (!lrate)
                 {
                 PrintState = "Zla DPH " + POZ;
@@ -155,7 +154,6 @@ namespace NetEFox22
 
                 ErrCode = oFP.SaleItem(ReceiptItemType.Sale, oItem);
 
-                oItem = null;
                 if (ErrCode != 0)
                     {
                     PrintState = "printRecItem Error" + ErrCode.ToString() + " cNaz";

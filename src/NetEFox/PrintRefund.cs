@@ -103,8 +103,7 @@ namespace NetEFox22
             {
             int ErrCode;
 
-            Boolean lrate = false;
-            lrate = CheckTaxRate();
+            Boolean lrate = CheckTaxRate();
             if (!lrate)
                 {
                 PrintState = "Zla DPH " + POZ;
@@ -156,7 +155,6 @@ namespace NetEFox22
 
                 ErrCode = oFP.SaleItem(ReceiptItemType.Sale, oItem);
 
-                oItem = null;
                 if (ErrCode != 0)
                     {
                     PrintState = "printRecItem Error" + ErrCode.ToString() + " cNaz";
@@ -175,8 +173,7 @@ namespace NetEFox22
                 return;
                 }
 
-            Decimal PaymentSum = 0;
-            PaymentSum = NetEkasaRoundRefund(refSuma);
+            Decimal PaymentSum = NetEkasaRoundRefund(refSuma);
             ErrCode = oFP.Payment(refSuma, PaymentSum, 1);
             if (ErrCode != 0)
                 {
