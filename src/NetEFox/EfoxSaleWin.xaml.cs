@@ -80,10 +80,10 @@ namespace NetEFox22
             if (oAD.lOK=="A")
             {
                 DataRow oRow = oRec.NewRow();
-                oRow["Nazov"] = oAD.NAZOV.Text.Trim();
-                oRow["Predaj"] = Convert.ToDecimal(oAD.PREDAJ.Text.Replace(".", ","));
-                oRow["Mnoz"] = Convert.ToDecimal(oAD.MNOZ.Text.Replace(".", ","));
-                oRow["Dako"] = Convert.ToDecimal(oAD.DAKO.Text.Replace(".", ","));
+                oRow["NAZOV"] = oAD.NAZOV.Text.Trim();
+                oRow["PREDAJ"] = Convert.ToDecimal(oAD.PREDAJ.Text.Replace(".", ","));
+                oRow["MNOZ"] = Convert.ToDecimal(oAD.MNOZ.Text.Replace(".", ","));
+                oRow["DAKO"] = Convert.ToDecimal(oAD.DAKO.Text.Replace(".", ","));
                 oRow["MJ"]=oAD.MJ.Text.Trim();
                 oRow["SPOLU"] = Convert.ToDecimal(oRow["MNOZ"]) * Convert.ToDecimal(oRow["PREDAJ"]);
 
